@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[System.Serializable]
+public class TerrainTextures
+{
+    public Texture2D texture;
+}
