@@ -158,6 +158,8 @@ public class PathFindingPaio : MonoBehaviour
 		{
 			Heap <Node> openSet = new Heap<Node>(grid.MaxHeapSize);
 			HashSet<Node> closedSet = new HashSet<Node>();
+			// The start's cost may be left over from an earlier search, and would add to this one.
+			startNode.gCost = 0;
 			openSet.Add(startNode);
 			if (teachingMode)
 			{
@@ -349,6 +351,8 @@ public class PathFindingPaio : MonoBehaviour
 		{
 			Heap<Node> openSet = new Heap<Node>(grid.MaxHeapSize);
 			HashSet<Node> closedSet = new HashSet<Node>();
+			// The start's cost may be left over from an earlier search, and would add to this one.
+			startNode.gCost = 0;
 			openSet.Add(startNode);
 			if (teachingMode)
 			{

@@ -38,8 +38,10 @@ public class Unit : MonoBehaviour
             )
         {
             target = GameObject.FindGameObjectsWithTag("Target")[0].transform;
-            // Passes the FlagManager algorithm id through to the path request.
+            // Passes the FlagManager algorithm id through to the path request; the flag is cleared so
+            // that Update does not request the same path again.
             PathRequestManager.RequestPath(transform.position, target.position, OnPathFound, algorithm);
+            piano.GetComponent<FlagManager>().start = false;
         }
     }
 

@@ -164,9 +164,8 @@ public class UserMapEdit : MonoBehaviour
 
     void StartGame()
     {
-        // A run starts only when the previous agent has finished and a goal exists; start is
-        // assumed to exist whenever destPlaced is true.
-        if (flags.unitArrivato && destPlaced)
+        // A run starts only when the previous agent has finished and both start and goal exist.
+        if (flags.unitArrivato && destPlaced && agentPlaced)
         {
             GetComponent<InstantiatorForTiles>().DeleteAll();
             if (agentsList.Count != 0)
@@ -204,11 +203,10 @@ public class UserMapEdit : MonoBehaviour
             mousePosition = cam.ScreenToWorldPoint(Input.mousePosition);
             xMouse = mousePosition.x;
             zMouse = mousePosition.z;
-            if (Mathf.Abs(xMouse) <= groundDims / 2f && Mathf.Abs(zMouse) <= groundDims / 2f)
+            if (Mathf.Abs(xMouse) < groundDims / 2f && Mathf.Abs(zMouse) < groundDims / 2f)
             {
-                // Cell indices run in reverse of world axes, so x = +groundDims/2 gives -0 and
-                // floors to 0 at that edge; at x = -groundDims/2 exactly the result is
-                // mapDimensions, one past the array's end.
+                // Cell indices run in reverse of world axes; the map's edges are left out, since
+                // x = -groundDims/2 would give mapDimensions, one past the array's end.
                 int cellX = Mathf.FloorToInt(mapDimensions - (xMouse + groundDims / 2f) / groundDelta);
                 int cellZ = Mathf.FloorToInt(mapDimensions - (zMouse + groundDims / 2f) / groundDelta);
                 int[] cell = new int[] { cellX, cellZ };
@@ -248,11 +246,14 @@ public class UserMapEdit : MonoBehaviour
                     {
                         RaycastHit hit;
                         // Casts down 1 unit from a height of 1.5 and destroys whatever it hits
-                        // first, then sets the cell to type 0.
+                        // first, then sets the cell to type 0 and opens it again.
                         if (type == 5 && Physics.Raycast(new Vector3(xMouse, 1.5f, zMouse), Vector3.down, out hit, 1f))
                         {
                             Destroy(hit.transform.gameObject);
                             typeMap[cellX, cellZ] = 0;
+                            GetComponent<FlagManager>().camminabile = true;
+                            GetComponent<FlagManager>().posizioneCambiata = new Vector3(xMouse, 0f, zMouse);
+                            GetComponent<FlagManager>().cambiato = true;
                         }
                     }
                 }
@@ -263,7 +264,7 @@ public class UserMapEdit : MonoBehaviour
             mousePosition = cam.ScreenToWorldPoint(Input.mousePosition);
             xMouse = mousePosition.x;
             zMouse = mousePosition.z;
-            if (Mathf.Abs(xMouse) <= groundDims / 2f && Mathf.Abs(zMouse) <= groundDims / 2f)
+            if (Mathf.Abs(xMouse) < groundDims / 2f && Mathf.Abs(zMouse) < groundDims / 2f)
             {
                 int cellX = Mathf.FloorToInt(mapDimensions - (xMouse + groundDims / 2f) / groundDelta);
                 int cellZ = Mathf.FloorToInt(mapDimensions - (zMouse + groundDims / 2f) / groundDelta);
@@ -340,15 +341,14 @@ public class UserMapEdit : MonoBehaviour
             x = Mathf.Round(xMouse / groundDelta) * groundDelta;
             z = Mathf.Round(zMouse / groundDelta) * groundDelta;
         }
-        // The height is set to 0, not the half cell used in PlaceRigidElement.
-        Vector3 position = new Vector3(x, 0f, z);
+        // The same half cell in height as PlaceRigidElement.
+        Vector3 position = new Vector3(x, groundDelta / 2f, z);
         element.transform.position = position;
         element.transform.rotation = rotation;
     }
 
     /// <summary>
-    /// Uses the same cell mapping as painting, so the same edge case at the negative border
-    /// applies.
+    /// Uses the same cell mapping as painting; the points it is given lie inside the map.
     /// </summary>
     public int GetTerrainType(float x, float z)
     {
