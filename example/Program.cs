@@ -37,7 +37,10 @@ public static class Game
             switch (words.FirstOrDefault())
             {
                 case null: break;
-                case "click": Engine.Frame(() => Active<Button>(words[1]).onClick.Invoke()); break;
+                case "click":
+                    Button button = Active<Button>(words[1]);
+                    Engine.Frame(() => button.onClick.Invoke());
+                    break;
                 case "key": Engine.Key(Enum.Parse<KeyCode>(words[1], true)); break;
                 case "mouse": Engine.Mouse(new Vector3(Number(words[1]), Number(words[2]), 0)); break;
                 case "wait": for (int i = int.Parse(words[1]); i > 0; i--) Engine.Frame(); break;

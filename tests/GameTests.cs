@@ -48,6 +48,8 @@ public class GameTests
         Run("click PlayButton", "click PlayButton");
         Assert.NotNull(GameObject.Find("CanvasStartScreen"));
         Assert.NotNull(GameObject.Find("Plane").GetComponent<FlagManager>().player);
+        Run("click SettingsButton");
+        Assert.NotNull(GameObject.Find("BackButton"));
     }
 
     [Fact]
@@ -113,6 +115,10 @@ public class GameTests
         Assert.False(FlagManager.finitoTutto);
         Assert.Empty(FlagManager.costoPlayer);
         Assert.NotNull(GameObject.Find("CanvasStartScreen"));
+        Run("set FlagManager.players 1", "key Return");
+        for (int i = 0; i < 5; i++) Run("key E", "wait 1");
+        Run("key Return");
+        FramesUntil(() => GameObject.Find("PlayAgainButton") != null);
         Run("click MenuButton");
         Assert.NotNull(GameObject.Find("TheoryButton"));
     }
