@@ -14,7 +14,7 @@ public class InstantiatorForTiles : MonoBehaviour
     public void InstantiateNew(int stato, Node node)
     {
         tiles[node] = Instantiate(tile, node.worldPosition + Vector3.up * 0.05f, Quaternion.identity);
-        tiles[node].GetComponent<Renderer>().material.color = colori[stato];
+        UpdateInstatiation(stato, node);
     }
 
     /// <summary>
@@ -22,11 +22,14 @@ public class InstantiatorForTiles : MonoBehaviour
     /// </summary>
     public void UpdateInstatiation(int stato, Node node)
     {
-        if (!tiles.ContainsKey(node))
+        if (tiles.ContainsKey(node))
+        {
+            tiles[node].GetComponent<Renderer>().material.color = colori[stato];
+        }
+        else
         {
             InstantiateNew(stato, node);
         }
-        tiles[node].GetComponent<Renderer>().material.color = colori[stato];
     }
 
     public void DeleteAll()

@@ -177,14 +177,18 @@ namespace UnityEngine
                     if (pair.Item1.gameObject == pair.Item2.gameObject || !Overlap(pair.Item1, pair.Item2)) continue;
                     now.Add(pair);
                     if (touching.Contains(pair)) continue;
-                    foreach (MonoBehaviour b in pair.Item1.gameObject.GetComponents<MonoBehaviour>())
-                        Send(b, "OnCollisionEnter", new Collision { gameObject = pair.Item2.gameObject });
-                    foreach (MonoBehaviour b in pair.Item2.gameObject.GetComponents<MonoBehaviour>())
-                        Send(b, "OnCollisionEnter", new Collision { gameObject = pair.Item1.gameObject });
+                    Enter(pair.Item1.gameObject, pair.Item2.gameObject);
+                    Enter(pair.Item2.gameObject, pair.Item1.gameObject);
                 }
             }
             touching.Clear();
             touching.UnionWith(now);
+        }
+
+        static void Enter(GameObject self, GameObject other)
+        {
+            foreach (MonoBehaviour behaviour in self.GetComponents<MonoBehaviour>())
+                Send(behaviour, "OnCollisionEnter", new Collision { gameObject = other });
         }
 
         static bool Overlap(Collider a, Collider b)
