@@ -166,8 +166,7 @@ namespace UnityEngine
         /// <summary>Sends OnCollisionEnter to both objects when two enabled boxes start to overlap.</summary>
         static void Collide()
         {
-            List<Collider> colliders = scene.Where(g => g.activeInHierarchy)
-                .SelectMany(g => g.GetComponents<Collider>()).Where(c => c.enabled).ToList();
+            List<Collider> colliders = Colliders();
             HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < colliders.Count; i++)
             {
@@ -184,6 +183,10 @@ namespace UnityEngine
             touching.Clear();
             touching.UnionWith(now);
         }
+
+        /// <summary>The enabled boxes of the active objects.</summary>
+        internal static List<Collider> Colliders() =>
+            scene.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Collider>()).Where(c => c.enabled).ToList();
 
         static void Enter(GameObject self, GameObject other)
         {

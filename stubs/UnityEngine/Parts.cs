@@ -39,9 +39,8 @@ namespace UnityEngine
             hitInfo = new RaycastHit();
             float nearest = float.MaxValue;
             Vector3 unit = direction * (1f / direction.magnitude);
-            foreach (Collider collider in Engine.scene.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Collider>()))
+            foreach (Collider collider in Engine.Colliders())
             {
-                if (!collider.enabled) continue;
                 float enter = 0, exit = maxDistance;
                 float[] o = { origin.x, origin.y, origin.z }, d = { unit.x, unit.y, unit.z };
                 Vector3 p = collider.transform.position, s = collider.transform.localScale;
