@@ -95,8 +95,8 @@ public class PathFindingPaio : MonoBehaviour
 			while (currentNode != _inizio)
 			{
 				path.Add(currentNode);
-				currentNode = currentNode.parent;
 				instantiator.UpdateInstatiation(3, currentNode);
+				currentNode = currentNode.parent;
 			}
 			path.Add(_inizio);
 			instantiator.UpdateInstatiation(3, _inizio);

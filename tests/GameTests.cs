@@ -89,7 +89,7 @@ public class GameTests
         Assert.True(FlagManager.unitTempo > 0);
         GameObject[] tiles = GameObject.FindGameObjectsWithTag("Untagged").Where(g => g.name == "Tile(Clone)").ToArray();
         Assert.Equal(tiles.Length, tiles.Select(t => t.transform.position).Distinct().Count());
-        Assert.Equal(9, tiles.Count(t => t.GetComponent<Renderer>().material.color.Equals(Color.blue)));
+        Assert.Equal(10, tiles.Count(t => t.GetComponent<Renderer>().material.color.Equals(Color.blue)));
         Assert.DoesNotContain("Exception", output.ToString());
     }
 
