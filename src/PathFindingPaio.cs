@@ -85,8 +85,7 @@ public class PathFindingPaio : MonoBehaviour
 				currentNode = currentNode.parent;
 			}
 			path.Add(_inizio);
-			WeightPoint finalPath = SimplifyPath(path);
-			return finalPath;
+			return SimplifyPath(path);
 		}
 		else
 		{
@@ -99,8 +98,7 @@ public class PathFindingPaio : MonoBehaviour
 			}
 			path.Add(_inizio);
 			instantiator.UpdateInstatiation(3, _inizio);
-			WeightPoint finalPath = SimplifyPath(path);
-			return finalPath;
+			return SimplifyPath(path);
 		}
 		
 	}
