@@ -147,18 +147,18 @@ public class PlayerMovements : MonoBehaviour
             FlagManager.costoPlayer.Add(costoViaggio);
             GameObject.Find("Plane").GetComponent<FlagManager>().countArrivati++;
             GameObject.Find("Plane").GetComponent<FlagManager>().playerArrivato = true;
-            string FromOuttext;
+            string playerText;
             // Shows the next player's number until FlagManager.players have arrived, then hands
             // the turn to A*.
             if (GameObject.Find("Plane").GetComponent<FlagManager>().countArrivati < FlagManager.players)
             {
-                FromOuttext = "READY PLAYER \n" + (GameObject.Find("Plane").GetComponent<FlagManager>().countArrivati + 1);
+                playerText = "READY PLAYER \n" + (GameObject.Find("Plane").GetComponent<FlagManager>().countArrivati + 1);
             }
             else
             {
-                FromOuttext = "NOW IT'S A*'S TURN";
+                playerText = "NOW IT'S A*'S TURN";
             }
-            GameObject.Find("CanvasStartScreen").GetComponent<Canvas>().transform.Find("PlayerText").GetComponent<Text>().text = FromOuttext;
+            GameObject.Find("CanvasStartScreen").GetComponent<Canvas>().transform.Find("PlayerText").GetComponent<Text>().text = playerText;
             GameObject.Find("CanvasStartScreen").GetComponent<Canvas>().enabled = true;
             print("Giocatore " + GameObject.Find("Plane").GetComponent<FlagManager>().countArrivati + " arrivato in " + tempoTot + " secondi.");
             // Scaled by 10 to match the search's units, where a straight step costs 10.
